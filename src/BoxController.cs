@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks an object as a box for BoxCollectorController to detect.
+/// </summary>
+public class BoxController : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}

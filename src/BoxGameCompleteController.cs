@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// One second after start, pauses the game and shows the completion view.
+/// </summary>
+public class BoxGameCompleteController : MonoBehaviour {
+    private BoxGameCompleteView view;
+
+    void Start() {
+        // The delay must not depend on scaled time here, since it would otherwise never end once
+        // time is frozen.
+        StartCoroutine(FuncGO.delayCoroutine(() => {
+            Time.timeScale = 0;
+            view.gameObject.SetActive(true);
+        }, 1f));
+    }
+}
