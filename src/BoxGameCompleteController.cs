@@ -4,7 +4,7 @@ using UnityEngine;
 /// One second after start, pauses the game and shows the completion view.
 /// </summary>
 public class BoxGameCompleteController : MonoBehaviour {
-    private BoxGameCompleteView view;
+    public BoxGameCompleteView view;
 
     void Start() {
         // The delay must not depend on scaled time here, since it would otherwise never end once

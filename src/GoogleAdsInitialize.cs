@@ -25,6 +25,7 @@ public class GoogleAdsInitialize : MonoBehaviour
         MobileAds.Initialize(appId);
         VideoRewardAds.init();
         InterstitialAds.init();
+        BannerAds.init();
         initialized = true;
     }
 }

@@ -17,21 +17,25 @@ public class TruckMoveInputController : MonoBehaviour
 
     public void startLeft() {
         states.Add(TruckState.Left);
+        UpdateState();
     }
 
     public void stopLeft()
     {
         states.Remove(TruckState.Left);
+        UpdateState();
     }
 
     public void startRight()
     {
         states.Add(TruckState.Right);
+        UpdateState();
     }
 
     public void stopRight()
     {
         states.Remove(TruckState.Right);
+        UpdateState();
     }
 
     private void UpdateState()

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component, used as a host to run coroutines on.
+/// </summary>
+public class BlankBehaviour : MonoBehaviour {
+}

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Forwards this object's trigger enter and exit messages as events of (this object, the other
+/// collider).
+/// </summary>
+public class TriggerEnterExitCallback2D : MonoBehaviour {
+    [Serializable]
+    public class TriggerEvent : UnityEvent<GameObject, Collider2D> { }
+
+    public TriggerEvent onTriggerEnter = new TriggerEvent();
+    public TriggerEvent onTriggerExit = new TriggerEvent();
+
+    void OnTriggerEnter2D(Collider2D other) {
+        onTriggerEnter.Invoke(gameObject, other);
+    }
+
+    void OnTriggerExit2D(Collider2D other) {
+        onTriggerExit.Invoke(gameObject, other);
+    }
+}
