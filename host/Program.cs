@@ -92,18 +92,22 @@ namespace Host
             Engine.RunFrames(1);
         }
 
-        /// <summary>The object at a path of names from a scene root, e.g. "Canvas/Play"; active or not.</summary>
+        /// <summary>The object at a path of names from a scene root, e.g. "Canvas/Play", active or not;
+        /// "Level[4]" is the fifth of the siblings named Level.</summary>
         public static GameObject Find(string path)
         {
             string[] parts = path.Split('/');
-            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
-                .Concat(Object.FindObjectsOfType<Transform>().Select(t => t.root.gameObject)).Distinct())
-            {
-                if (root.name != parts[0]) continue;
-                Transform found = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                if (found != null) return found.gameObject;
-            }
-            return null;
+            Transform[] roots = UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+                .Concat(Object.FindObjectsOfType<Transform>().Select(t => t.root.gameObject)).Distinct().Select(g => g.transform).ToArray();
+            Transform found = pick(roots, parts[0]);
+            for (int i = 1; i < parts.Length && found != null; i++) found = pick(found.Cast<Transform>(), parts[i]);
+            return found != null ? found.gameObject : null;
+        }
+        static Transform pick(System.Collections.Generic.IEnumerable<Transform> candidates, string part)
+        {
+            int index = 0, open = part.LastIndexOf('[');
+            if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index)) part = part.Substring(0, open);
+            return candidates.Where(t => t.name == part).Skip(index).FirstOrDefault();
         }
 
         static GameObject Require(string path)

@@ -235,7 +235,11 @@ namespace Host
         {
             RectTransform board = Build.Ui("Board", content, 0, 0, 900, 1100);
             board.gameObject.Add<Image>();
-            Build.Label("Title", board, "1", 0, 480, 600, 100);
+            GridLayoutGroup grid = board.gameObject.Add<GridLayoutGroup>();
+            grid.cellSize = new Vector2(220, 220);
+            grid.spacing = new Vector2(60, 60);
+            grid.padding = new RectOffset(75, 75, 200, 0);
+            Build.Label("Title", board, "1", 0, 480, 600, 100).gameObject.Add<LayoutElement>().ignoreLayout = true;
 
             // The tile template: no click sound, since an EventTrigger on it would take the map's drags.
             Image tile = Build.Img("Level", board, 0, 100, 200, 200, Build.Sprite("level open"));
@@ -254,6 +258,7 @@ namespace Host
             tile.gameObject.Add<Button>().onClick.AddPersistentListener(level, "touched");
 
             RectTransform lockPanel = Build.Fill("Lock", board);
+            lockPanel.gameObject.Add<LayoutElement>().ignoreLayout = true;
             lockPanel.gameObject.Add<Image>().color = new Color(0, 0, 0, 0.7f);
             LevelPackageLockController locked = lockPanel.gameObject.Add<LevelPackageLockController>();
             locked.content = Build.Ui("Content", lockPanel, 0, 0, 800, 600);

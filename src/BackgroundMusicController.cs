@@ -14,7 +14,7 @@ public class BackgroundMusicController : MonoBehaviour{
 			Destroy (gameObject);
 		} else {
 			initialized = true;
-			SoundManager.addSound (audioSource);
+			SoundManager.addMusic (audioSource);
 			DontDestroyOnLoad (gameObject);
 		}
 	}

@@ -91,20 +91,51 @@ namespace UnityEngine.UI
         public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
     }
 
-    public class HorizontalLayoutGroup : MonoBehaviour
+    public class LayoutElement : MonoBehaviour { public bool ignoreLayout; }
+
+    public abstract class LayoutGroup : MonoBehaviour
+    {
+        public RectOffset padding = new RectOffset();
+        void Awake() { UIInput.ensure(); }
+        internal abstract void arrange();
+        protected List<RectTransform> items { get { return transform.children.OfType<RectTransform>().Where(c => !c.destroyed && c.gameObject.activeSelf && !(c.GetComponent<LayoutElement>() is LayoutElement e && e.ignoreLayout)).ToList(); } }
+        protected static void place(RectTransform c, float x, float y)
+        {
+            Vector3 p = c.localPosition;
+            if (Math.Abs(p.x - x) > 0.01f || Math.Abs(p.y - y) > 0.01f) c.localPosition = new Vector3(x, y, p.z);
+        }
+    }
+
+    /// <summary>Places the active children in rows of constraintCount cells from the top left.</summary>
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public Vector2 cellSize = new Vector2(100, 100), spacing;
+        public int constraintCount = 3;
+        internal override void arrange()
+        {
+            Rect r = ((RectTransform)transform).rect;
+            List<RectTransform> cells = items;
+            for (int i = 0; i < cells.Count; i++)
+            {
+                int col = i % Math.Max(1, constraintCount), row = i / Math.Max(1, constraintCount);
+                if (cells[i].sizeDelta != cellSize) cells[i].sizeDelta = cellSize;
+                place(cells[i], r.xMin + padding.left + col * (cellSize.x + spacing.x) + cells[i].pivot.x * cellSize.x,
+                    r.yMax - padding.top - row * (cellSize.y + spacing.y) - (1 - cells[i].pivot.y) * cellSize.y);
+            }
+        }
+    }
+
+    public class HorizontalLayoutGroup : LayoutGroup
     {
         public float spacing;
-        public RectOffset padding = new RectOffset();
-
-        void Awake() { UIInput.ensure(); }
 
         // The size first (its listeners may note the children's positions), then the children's x.
-        internal void arrange()
+        internal override void arrange()
         {
             RectTransform rt = transform as RectTransform;
             if (rt == null) return;
             RectOffset pad = padding ?? new RectOffset();
-            List<RectTransform> items = rt.children.OfType<RectTransform>().Where(c => !c.destroyed && c.gameObject.activeSelf).ToList();
+            List<RectTransform> items = this.items;
             float width = pad.left + pad.right + spacing * Math.Max(0, items.Count - 1) + items.Sum(c => c.rect.width);
             if (Math.Abs(rt.rect.width - width) > 0.01f) rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);
             float x = rt.rect.xMin + pad.left;
@@ -296,7 +327,7 @@ namespace UnityEngine.EventSystems
 
         static void layout()
         {
-            List<HorizontalLayoutGroup> groups = Engine.behaviours().OfType<HorizontalLayoutGroup>().ToList();
+            List<LayoutGroup> groups = Engine.behaviours().OfType<LayoutGroup>().ToList();
             for (int i = groups.Count - 1; i >= 0; i--)
             {
                 if (!groups[i] || !groups[i].isActiveAndEnabled) continue;
