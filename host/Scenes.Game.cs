@@ -116,6 +116,16 @@ namespace Host
             inside.isTrigger = true;
             goal.Add<BoxCollectorController>().trigger = trigger.transform;
 
+            // The box mode's complete panel, shown when the game completes: after a second it pauses and shows its view.
+            GameObject done = Build.Obj("Box Complete", level);
+            BoxGameCompleteController complete = done.Add<BoxGameCompleteController>();
+            complete.view = Build.Obj("View", done.transform).Add<BoxGameCompleteView>();
+            complete.view.data = Build.Obj("Data", complete.view.transform).Add<BoxGameCompleteData>();
+            complete.view.data.gameObject.SetActive(false);
+            complete.view.gameObject.SetActive(false);
+            done.SetActive(false);
+            root.Add<GameCompleteAnimationRegister>().onGameCompleted.AddPersistentListener(done, "SetActive", true);
+
             TruckController truck = Truck(Build.Obj("Truck", level, -2.5f, -4.5f), "classic", false);
             // The level's own drive buttons, in canvas-like units (scale 0.01) over the screen's bottom strip.
             RectTransform pad = Build.Ui("Drive Buttons", level, 0, -8.1f, 1080, 300);

@@ -55,7 +55,7 @@ namespace Host
 
             RectTransform canvas = Build.Canvas("Canvas");
             Build.Fill("Banner Area", canvas).gameObject.Add<RectTransformResizeByAds>();
-            Build.Label("Title", canvas, "Truck Puzzle", 0, 600, 800, 150);
+            Build.Label("Title", canvas, "Main Menu", 0, 600, 800, 150);
             CoinView(canvas, -300, 880);
             FreeCoin(canvas, -300, 760);
             RefillLifeAlertController refill = RefillPopup(canvas);
