@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK: a banner served by the fake AdService; Show/Hide only set visible.
+// Stand-in for the Google Mobile Ads SDK: a banner served by the fake AdService; it shows once loaded, Show/Hide set visible.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -22,6 +22,8 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             AdService.Load(this, "banner", ref loaded, OnAdLoaded, OnAdFailedToLoad);
+            // As the SDK does, a loaded banner shows itself until hidden.
+            visible = loaded;
         }
 
         public void Show()
@@ -34,13 +36,6 @@ namespace GoogleMobileAds.Api
         {
             visible = false;
             UnityEngine.Debug.Log("[ads] banner hidden");
-        }
-
-        public void Destroy()
-        {
-            visible = false;
-            loaded = false;
-            UnityEngine.Debug.Log("[ads] banner destroyed");
         }
     }
 }

@@ -37,11 +37,5 @@ namespace GoogleMobileAds.Api
             AdService.Raise(this, OnAdOpening, EventArgs.Empty, "interstitial opening");
             AdService.Raise(this, OnAdClosed, EventArgs.Empty, "interstitial closed");
         }
-
-        public void Destroy()
-        {
-            loaded = false;
-            UnityEngine.Debug.Log("[ads] interstitial destroyed");
-        }
     }
 }
