@@ -150,6 +150,7 @@ namespace Host
             b.Append(path).Append(go.activeInHierarchy ? "" : " (inactive)").Append(" at ").Append(go.transform.position).Append('\n');
             foreach (Component c in go.GetComponents<Component>())
             {
+                if (c is Transform) continue;
                 b.Append("  ").Append(c.GetType().Name).Append('\n');
                 foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                     b.Append("    ").Append(f.Name).Append(" = ").Append(show(f.GetValue(c))).Append('\n');

@@ -61,6 +61,7 @@ namespace UnityEngine
         {
             frameCount++;
             Time.advance();
+            Input.beginFrame();
             fixedAccumulator += Time.deltaTime;
             while (Time.timeScale > 0 && fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
@@ -68,7 +69,6 @@ namespace UnityEngine
                 foreach (Behaviour b in behaviours()) if (b.started) callMessage(b, "FixedUpdate");
                 Physics2D.step();
             }
-            Input.beginFrame();
             onBeforeUpdate();
             foreach (Behaviour b in behaviours()) startIfNeeded(b);
             foreach (Behaviour b in behaviours()) if (b.started) callMessage(b, "Update");
