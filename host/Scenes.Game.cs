@@ -319,7 +319,7 @@ namespace Host
             time.clockTop.raycastTarget = false;
             time.text = Build.Label("Text", timer, "", 30, 0, 160, 80);
             time.onStartCount.AddPersistentListener(play, "UpdateMinusLife");
-            CoinView(canvas, 400, 880);
+            CoinViewController coins = CoinView(canvas, 400, 880);
 
             Button pause = Build.Btn("Pause", canvas, "II", -400, 880, null, null);
             Button hint = Build.Btn("Hint", canvas, "Hint", 400, 640, null, null);
@@ -334,7 +334,7 @@ namespace Host
 
             Finish(canvas);
             hint.onClick.AddPersistentListener(Hints(canvas), "show");
-            pause.onClick.AddPersistentListener(PauseMenu(canvas), "SetActive", true);
+            pause.onClick.AddPersistentListener(PauseMenu(canvas, coins), "SetActive", true);
 
             GameObject world = Build.Obj("World");
             Build.Obj("Level", world.transform).Add<LevelPrefabInitializer>();
@@ -511,7 +511,7 @@ namespace Host
             return ask;
         }
 
-        static GameObject PauseMenu(Transform canvas)
+        static GameObject PauseMenu(Transform canvas, CoinViewController coins)
         {
             RectTransform menu = Panel("Pause Menu", canvas);
             menu.gameObject.Add<CanvasGroup>();
@@ -535,7 +535,8 @@ namespace Host
             refill.popup = refillAlert;
             RectTransform content = Build.Fill("Content", refillAlert.transform);
             Build.Label("Text", content, "Out of lives! Refill?", 0, 200, 800, 100);
-            Build.Btn("Buy 5000", content, "5000", -250, 0, refill, "buyCoin");
+            // Spending coins also refreshes the coin view, as the scene wires it.
+            Build.Btn("Buy 5000", content, "5000", -250, 0, refill, "buyCoin").onClick.AddPersistentListener(coins, "UpdateUI", 0f, 0.6f);
             Build.Btn("Buy", content, "Buy", 250, 0, refill, "buyPurchase");
             Build.Btn("OK", content, "OK", 0, -200, refill, "OKButton");
             RectTransform full = Build.Fill("Content Full", refillAlert.transform);

@@ -56,9 +56,9 @@ namespace Host
             RectTransform canvas = Build.Canvas("Canvas");
             Build.Fill("Banner Area", canvas).gameObject.Add<RectTransformResizeByAds>();
             Build.Label("Title", canvas, "Main Menu", 0, 600, 800, 150);
-            CoinView(canvas, -300, 880);
+            CoinViewController coins = CoinView(canvas, -300, 880);
             FreeCoin(canvas, -300, 760);
-            RefillLifeAlertController refill = RefillPopup(canvas);
+            RefillLifeAlertController refill = RefillPopup(canvas, coins);
             Lives(canvas, "Lives", 300, 880);
             Build.Btn("Refill", canvas, "Refill", 300, 760, refill.popup, "show");
 
@@ -81,12 +81,12 @@ namespace Host
             menu.Title = Build.Label("Title", menu.transform, "Levels", 0, 0, 400, 120).transform;
             menu.PlayLife = Lives(menu.transform, "PlayLife", 300, 0);
             Build.Btn("Back", menu.transform, "Back", -400, 0, menu, "toStartMenu");
-            CoinView(canvas, -300, 760);
+            CoinViewController coins = CoinView(canvas, -300, 760);
 
-            GameMap_LevelPanelController map = Map(canvas);
+            GameMap_LevelPanelController map = Map(canvas, coins);
             map.levelDescriptionPopup = DescriptionPopup(canvas);
             map.levelPreOpenPopup = PreopenPopup(canvas);
-            map.reffillLifeAlertPopup = RefillPopup(canvas);
+            map.reffillLifeAlertPopup = RefillPopup(canvas, coins);
 
             Popup gift = Build.Popup("Truck Gift", canvas);
             TruckGiftController truckGift = gift.gameObject.Add<TruckGiftController>();
@@ -98,7 +98,7 @@ namespace Host
         }
 
         // The coin balance with its shop buttons: "+" opens the shop's first tab, "Shop" the second.
-        static void CoinView(Transform parent, float x, float y)
+        static CoinViewController CoinView(Transform parent, float x, float y)
         {
             CoinViewController view = Build.Ui("Coins", parent, x, y, 300, 100).gameObject.Add<CoinViewController>();
             view.clampSize = true;
@@ -106,6 +106,7 @@ namespace Host
             Build.Btn("+", view.transform, "+", 110, 0, view, "showShopCoin").GetComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
             Button shop = Build.Btn("Shop", view.transform, "Shop", 320, 0, null, null);
             shop.onClick.AddPersistentListener(shop.gameObject.Add<ShopCoinButtonController>(), "showShopCoin", 1);
+            return view;
         }
 
         static void FreeCoin(Transform parent, float x, float y)
@@ -136,14 +137,15 @@ namespace Host
             return view.transform;
         }
 
-        static RefillLifeAlertController RefillPopup(Transform parent)
+        // Buttons that spend coins also refresh the coin view, as the scene wires them.
+        static RefillLifeAlertController RefillPopup(Transform parent, CoinViewController coins)
         {
             Popup popup = Build.Popup("Refill Life", parent);
             RefillLifeAlertController refill = popup.gameObject.Add<RefillLifeAlertController>();
             refill.popup = popup;
             refill.content = Build.Fill("Content", popup.transform);
             Build.Label("Text", refill.content, "Refill your lives", 0, 300, 800, 120);
-            Build.Btn("Buy 5000", refill.content, "5000 coins", 0, 100, refill, "buyCoin");
+            Build.Btn("Buy 5000", refill.content, "5000 coins", 0, 100, refill, "buyCoin").onClick.AddPersistentListener(coins, "UpdateUI", 0f, 0.6f);
             Build.Btn("Buy", refill.content, "Buy", 0, -50, refill, "buyPurchase");
             Build.Btn("OK", refill.content, "OK", 0, -200, refill, "OKButton");
             refill.content_full = Build.Fill("Content Full", popup.transform);
@@ -200,7 +202,7 @@ namespace Host
         }
 
         // The map: a horizontal scroll of boards cloned from the one template in its content.
-        static GameMap_LevelPanelController Map(Transform canvas)
+        static GameMap_LevelPanelController Map(Transform canvas, CoinViewController coins)
         {
             RectTransform rt = Build.Ui("Map", canvas, 0, -60, 1080, 1200);
             rt.gameObject.Add<Image>().color = new Color(0, 0, 0, 0);
@@ -220,7 +222,7 @@ namespace Host
             HorizontalLayoutGroup layout = content.gameObject.Add<HorizontalLayoutGroup>();
             layout.spacing = 60;
             layout.padding = new RectOffset(120, 120, 0, 0);
-            Board(content);
+            Board(content, coins);
 
             ScrollRectButtonController buttons = Build.Fill("Scroll Buttons", rt).gameObject.Add<ScrollRectButtonController>();
             buttons.scrollRect = scroll;
@@ -231,7 +233,7 @@ namespace Host
         }
 
         // The board template (starts off-place, so the layout's move of the last board tells the map it can centre).
-        static void Board(Transform content)
+        static void Board(Transform content, CoinViewController coins)
         {
             RectTransform board = Build.Ui("Board", content, 0, 0, 900, 1100);
             board.gameObject.Add<Image>();
@@ -266,7 +268,9 @@ namespace Host
             locked.description = Build.Label("Description", locked.content, "", 0, 80, 800, 100);
             locked.priceText = Build.Label("Price", locked.content, "", 0, -40, 600, 100);
             locked.purchaseText = Build.Label("Purchase Price", locked.content, "", 0, -160, 600, 100);
-            locked.buyCoinButton = Build.Btn("Buy Coin", lockPanel, "Buy", -150, -420, locked, "buyCoin").transform;
+            Button buy = Build.Btn("Buy Coin", lockPanel, "Buy", -150, -420, locked, "buyCoin");
+            buy.onClick.AddPersistentListener(coins, "UpdateUI", 0f, 0.6f);
+            locked.buyCoinButton = buy.transform;
             locked.purchaseButton = Build.Btn("Purchase", lockPanel, "Purchase", 150, -420, locked, "purchase").transform;
         }
 

@@ -97,7 +97,15 @@ namespace UnityEngine
         {
             List<Behaviour> list = new List<Behaviour>();
             foreach (Transform root in liveRoots()) collectBehaviours(root, list);
-            return list.Where(b => !b.destroyed && b.isActiveAndEnabled);
+            return list.Where(b => !b.destroyed && b.isActiveAndEnabled && !doomed(b));
+        }
+        // What is to be destroyed at the end of the frame gets no more frame messages in it.
+        static bool doomed(Component c)
+        {
+            if (pendingDestroy.Count == 0) return false;
+            if (pendingDestroy.Contains(c)) return true;
+            for (Transform t = c.transform; t != null; t = t.parentTransform) if (pendingDestroy.Contains(t.gameObject)) return true;
+            return false;
         }
         static void collectBehaviours(Transform t, List<Behaviour> list)
         {
