@@ -74,9 +74,8 @@ namespace Host
 
             GameObject hint = Build.Obj("Hint", level, -2.5f, -3);
             hint.Add<SpriteRenderer>().sprite = Build.Sprite("move hint");
-            // Stand-in gap: persistent-call object arguments are not remapped by Instantiate, so hide(Hint) would
-            // hide the prefab's Hint; SetActive(false) on the Hint itself does the same and is remapped.
-            hint.Add<HintCloseOnTruckMove>().onTruckMoved.AddPersistentListener(hint, "SetActive", false);
+            HintCloseOnTruckMove closeOnMove = hint.Add<HintCloseOnTruckMove>();
+            closeOnMove.onTruckMoved.AddPersistentListener(closeOnMove, "hide", hint);
             GameObject drawHint = Build.Obj("Draw Hint", level, 0, 1.5f);
             drawHint.Add<SpriteRenderer>().sprite = Build.Sprite("draw hint", 300, 100);
             drawHint.Add<HintCloseOnTouch>();

@@ -164,6 +164,9 @@ namespace UnityEngine
             Rigidbody2D body = attachedRigidbody;
             RaycastHit2D[] hits = Physics2D.sweep(center, radius, direction, distance,
                 c => c != this && !(ignoreSiblingColliders && (body != null ? c.attachedRigidbody == body : c.gameObject == gameObject)));
+            // As Unity reports a collider's cast, the centroid is where the body's origin would be at contact.
+            Vector2 origin = body != null ? (Vector2)body.transform.position : (Vector2)transform.position;
+            for (int i = 0; i < hits.Length; i++) hits[i].centroid += origin - center;
             int n = Math.Min(hits.Length, results.Length);
             Array.Copy(hits, results, n);
             return n;

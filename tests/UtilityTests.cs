@@ -1,0 +1,116 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The public utilities no scene uses (J20), called directly, and the triangulator's rules.</summary>
+public class UtilityTests
+{
+    static byte[] Wav(int samples, int rate)
+    {
+        MemoryStream s = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(s);
+        w.Write(Encoding.ASCII.GetBytes("RIFF")); w.Write(36 + samples * 2); w.Write(Encoding.ASCII.GetBytes("WAVE"));
+        w.Write(Encoding.ASCII.GetBytes("fmt ")); w.Write(16); w.Write((short)1); w.Write((short)1);
+        w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
+        w.Write(Encoding.ASCII.GetBytes("data")); w.Write(samples * 2); w.Write(new byte[samples * 2]);
+        return s.ToArray();
+    }
+
+    [Fact] public void LoadAudioReadsAWavFileAndGivesNullForOtherData() => Sandbox.Run(LoadAudioBody);
+    static void LoadAudioBody()
+    {
+        string wav = Path.Combine(Application.persistentDataPath, "tone.wav"), text = Path.Combine(Application.persistentDataPath, "note.txt");
+        File.WriteAllBytes(wav, Wav(22050, 44100));
+        File.WriteAllText(text, "not audio");
+        AudioClip tone = null, note = new AudioClip();
+        StorageAudio.loadAudio(wav, clip => tone = clip);
+        StorageAudio.loadAudio(text, clip => note = clip);
+        Engine.RunFrames(2);
+        Assert.Equal(0.5f, tone.length, 3);
+        Assert.Equal(1, tone.channels);
+        Assert.Null(note);
+        Assert.Null(GameObject.Find("Storage Audio Loader"));
+    }
+
+    [Fact] public void SequenceActionRunsQueuedActionsOnTheNextInstanceCall() => Sandbox.Run(SequenceBody);
+    static void SequenceBody()
+    {
+        int runs = 0;
+        SequenceAction.addAction(() => { runs++; SequenceAction.addAction(() => runs += 10); });
+        Engine.RunFrames(1);
+        Assert.Equal(0, runs);                                   // nothing runs them yet
+        new GameObject("Sequence").AddComponent<SequenceAction>();
+        Assert.Equal(1, runs);                                   // Awake ran the queue
+        Engine.RunFrames(1);
+        Assert.Equal(11, runs);                                  // the one queued while running waited
+        Engine.RunFrames(2);
+        Assert.Equal(11, runs);
+    }
+
+    [Fact] public void CopyVariableFollowsDottedFieldPaths() => Sandbox.Run(CopyVariableBody);
+    static void CopyVariableBody()
+    {
+        ConstantForceAll2D from = new GameObject("From").AddComponent<ConstantForceAll2D>(), to = new GameObject("To").AddComponent<ConstantForceAll2D>();
+        from.relativeForce = new Vector2(3, 4);
+        ComponentFieldClone.CloneFieldInfo pair = new ComponentFieldClone.CloneFieldInfo { from = from, to = to };
+        ComponentFieldClone.copyVariable(pair, "from.relativeForce", pair, "to.relativeForce");
+        Assert.Equal(new Vector2(3, 4), to.relativeForce);
+    }
+
+    [Fact] public void OrderPreferenceReportsAnOrderNotYetRenewed() => Sandbox.Run(OrderBody);
+    static void OrderBody()
+    {
+        string order = "1,2,3";
+        OrderPreference preference = new OrderPreference(() => order, "shop_order");
+        Assert.True(preference.hasNew());
+        preference.Renew();
+        Assert.False(preference.hasNew());
+        order = "3,1,2";
+        Assert.True(preference.hasNew());
+    }
+
+    [Fact] public void SecondsToStringShowsMinutesOrHours() => Sandbox.Run(SecondsToStringBody);
+    static void SecondsToStringBody()
+    {
+        Assert.Equal("00:59", CountdownController.secondsToString(59));
+        Assert.Equal("10:05", CountdownController.secondsToString(605));
+        Assert.Equal("01:02:05", CountdownController.secondsToString(3725));
+        Assert.Equal("25:00:00", CountdownController.secondsToString(90000));
+    }
+
+    [Fact] public void AnimatorPlayStateCompletedNotifiesAndRemovesOnlyItself() => Sandbox.Run(AnimatorBody);
+    static void AnimatorBody()
+    {
+        GameObject go = new GameObject("Animated");
+        go.AddComponent<Animator>();
+        AnimatorPlayState state = go.AddComponent<AnimatorPlayState>();
+        bool completed = false;
+        state.onCompleted.AddListener(() => completed = true);
+        state.Completed();
+        Engine.RunFrames(1);
+        Assert.True(completed);
+        Assert.Null(go.GetComponent<AnimatorPlayState>());
+        Assert.NotNull(go.GetComponent<Animator>());
+    }
+
+    static float Area(Vector2 a, Vector2 b, Vector2 c) { return ((b.x - a.x) * (c.y - a.y) - (c.x - a.x) * (b.y - a.y)) / 2; }
+
+    [Fact] public void TheTriangulatorCoversSquaresAndConcaveOutlinesAndSkipsLessThanThreePoints() => Sandbox.Run(TriangulatorBody);
+    static void TriangulatorBody()
+    {
+        Vector2[] square = { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) };
+        Assert.Equal(6, new Triangulator(square).Triangulate().Length);
+        Assert.Equal(6, new Triangulator(square.Reverse().ToArray()).Triangulate().Length);
+
+        Vector2[] notch = { new Vector2(0, 0), new Vector2(4, 0), new Vector2(4, 4), new Vector2(2, 1), new Vector2(0, 4) };   // area 10
+        int[] t = new Triangulator(notch).Triangulate();
+        Assert.Equal(9, t.Length);
+        float covered = 0;
+        for (int i = 0; i < t.Length; i += 3) covered += Mathf.Abs(Area(notch[t[i]], notch[t[i + 1]], notch[t[i + 2]]));
+        Assert.Equal(10, covered, 3);
+
+        Assert.Empty(new Triangulator(new[] { new Vector2(0, 0), new Vector2(1, 0) }).Triangulate());
+    }
+}
