@@ -169,6 +169,10 @@ public class GameTests
         Run("move World/Level 3(Clone)/Box 3.5 -5.2", "wait 3");
         Assert.True(Shown(Done));
         Assert.Equal(1, GameLevelList.i.levels[2].getPassCount());
+        // The box mode's own panel pauses the game a second after completing and shows its view with the results.
+        Assert.True(Shown("World/Level 3(Clone)/Box Complete/View/Data"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(0, Find("World/Level 3(Clone)/Box Complete/View/Data").GetComponent<BoxGameCompleteData>().lines);
     }
 
     // ---------------- J14 fail ----------------
