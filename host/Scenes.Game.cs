@@ -106,6 +106,9 @@ namespace Host
             box.Add<Rigidbody2D>();
             box.Add<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
             box.Add<BoxController>();
+            Rigidbody2DCenterOfMass boxCenter = box.Add<Rigidbody2DCenterOfMass>();
+            boxCenter.rigidbody = box.GetComponent<Rigidbody2D>();
+            boxCenter.centerOfMass = Build.Obj("Center", box.transform, 0, -0.1f).transform;
 
             GameObject goal = Build.Obj("Goal", level, 3.5f, -5);
             goal.Add<SpriteRenderer>().sprite = Build.Sprite("goal", 120, 120);

@@ -8,8 +8,11 @@ namespace Host
 {
     public static partial class Assets
     {
+        internal static Transform titlePrefab;
+
         static void RegisterMenus()
         {
+            titlePrefab = Build.Label("Title", Build.Prefab("Title Holder").transform, "Main Menu", 0, 0, 800, 150).transform;
             GameObject sound = Build.Prefab("Button Sound Controller");
             ButtonSoundController player = sound.Add<ButtonSoundController>();
             player.audioSource = sound.Add<AudioSource>();
@@ -54,8 +57,15 @@ namespace Host
             music.Add<BackgroundMusicController>().audioSource = source;
 
             RectTransform canvas = Build.Canvas("Canvas");
-            Build.Fill("Banner Area", canvas).gameObject.Add<RectTransformResizeByAds>();
-            Build.Label("Title", canvas, "Main Menu", 0, 600, 800, 150);
+            RectTransform banner = Build.Fill("Banner Area", canvas);
+            banner.gameObject.Add<RectTransformResizeByAds>();
+            // A frame that keeps the banner area's size and place.
+            RectTransformCloneSize frame = Build.Ui("Frame", canvas, 0, 0, 0, 0).gameObject.Add<RectTransformCloneSize>();
+            frame.follow = banner;
+            frame.smaller = true;
+            // The title comes from a prefab, put in its placeholder's place.
+            RectTransform title = Build.Ui("Title", canvas, 0, 600, 800, 150);
+            title.gameObject.Add<TransformUpdater>().prefab = Assets.titlePrefab;
             CoinViewController coins = CoinView(canvas, -300, 880);
             FreeCoin(canvas, -300, 760);
             RefillLifeAlertController refill = RefillPopup(canvas, coins);

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class MultipleObjectTouchFixedUpdateBehaviour : MultipleTouchFixedUpdateBehaviour {
     public string touchTag;
-    void Awake () {
-        
+    new void Awake () {
+        base.Awake();
         multiTouchController.registerNewTouch = (MultipleTouchController.Touch touch) => {
             // If nothing matches, Last() throws and onTouchStart stays null, so the controller
             // drops the touch.

@@ -8,7 +8,7 @@ public abstract class MultipleTouchFixedUpdateBehaviour : MonoBehaviour {
     public MultipleTouchController multiTouchController;
     Vector3 lastMousePosition;
 
-    void Awake () {
+    protected void Awake () {
         // A controller assigned elsewhere is kept; one is created only if none exists.
         if (multiTouchController == null) {
             multiTouchController = new MultipleTouchController();

@@ -335,7 +335,16 @@ public class GameTests
     static void SceneUtilitiesBody()
     {
         Program.Boot();
-        Assert.Equal(-236.25f, Find("Canvas/Banner Area").GetComponent<RectTransform>().offsetMax.y, 2);   // 90 dp at 420 dpi
+        RectTransform banner = Find("Canvas/Banner Area").GetComponent<RectTransform>();
+        Assert.Equal(-236.25f, banner.offsetMax.y, 2);   // 90 dp at 420 dpi
+        Run("wait 0.1");
+        RectTransform frame = Find("Canvas/Frame").GetComponent<RectTransform>();
+        Assert.Equal(banner.rect.size, frame.rect.size);
+        Assert.Equal(banner.position, frame.position);
+        Assert.Single(Find("Canvas").GetComponentsInChildren<Text>(), t => t.name == "Title" && t.text == "Main Menu");
+        Assert.Null(Find("Canvas/Title").GetComponent<TransformUpdater>());
+        Open(2);
+        Assert.Equal(-0.1f, Find("World/Level 3(Clone)/Box").GetComponent<Rigidbody2D>().centerOfMass.y, 4);
         Open(4);
         string level = "World/Level 5(Clone)/";
         Mesh ground = Find(level + "Ground").GetComponent<MeshFilter>().mesh;

@@ -113,4 +113,42 @@ public class UtilityTests
 
         Assert.Empty(new Triangulator(new[] { new Vector2(0, 0), new Vector2(1, 0) }).Triangulate());
     }
+
+    [Fact] public void TouchRoutersHandTheFingerToTheTopMatchingDraggable() => Sandbox.Run(RoutersBody);
+    static void RoutersBody()
+    {
+        Engine.RegisterScene("Drag", () =>
+        {
+            new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+            new GameObject("Router").AddComponent<MultipleObjectTouchBehaviour>().touchTag = "a";
+            new GameObject("Fixed Router").AddComponent<MultipleObjectTouchFixedUpdateBehaviour>().touchTag = "b";
+            new GameObject("Late Router").AddComponent<MultipleObjectTouchLateUpdateBehaviour>().touchTag = "c";
+            foreach (string name in new[] { "a", "a top", "b", "c" })
+            {
+                GameObject block = new GameObject(name);
+                block.transform.position = new Vector3(name[0] == 'a' ? -3 : name == "b" ? 0 : 3, 0, 0);
+                block.AddComponent<BoxCollider2D>();
+                SingleObjectDrag drag = block.AddComponent<SingleObjectDrag>();
+                drag.parentTag = name.Substring(0, 1);
+                drag.order = name == "a top" ? 1 : 0;
+            }
+        });
+        Engine.LoadSceneNow("Drag");
+        Engine.RunFrames(2);
+        foreach (float x in new[] { -3f, 0f, 3f })
+        {
+            Vector2 from = new Vector2(540 + 100 * x, 960);
+            Input.SetPointer(from, true);
+            Engine.RunFrames(1);
+            Input.SetPointer(from + new Vector2(0, 100), true);
+            Engine.RunFrames(1);
+            Input.SetPointer(from + new Vector2(0, 100), false);
+            Engine.RunFrames(1);
+        }
+        // The higher order of two matching draggables takes the finger; each router serves its own tag.
+        Assert.True(new Vector3(-3, 1, 0) == GameObject.Find("a top").transform.position);
+        Assert.True(new Vector3(-3, 0, 0) == GameObject.Find("a").transform.position);
+        Assert.True(new Vector3(0, 1, 0) == GameObject.Find("b").transform.position);
+        Assert.True(new Vector3(3, 1, 0) == GameObject.Find("c").transform.position);
+    }
 }
