@@ -115,10 +115,10 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         internal static MethodInfo findMethod(Type type, string name, int argCount)
         {
-            string key = type.FullName + ":" + name + ":" + argCount;
+            (Type, string, int) key = (type, name, argCount);
             if (methodCache.TryGetValue(key, out MethodInfo cached)) return cached;
             MethodInfo found = null;
             for (Type t = type; t != null && found == null; t = t.BaseType)

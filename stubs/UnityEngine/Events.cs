@@ -46,11 +46,11 @@ namespace UnityEngine.Events
                 MethodInfo m = Engine.findMethod(call.target.GetType(), call.method, args.Length);
                 if (m == null && args.Length > 0) { args = new object[0]; m = Engine.findMethod(call.target.GetType(), call.method, 0); }
                 if (m == null) { Debug.LogError("Missing method " + call.method + " on " + call.target); continue; }
-                call1(() => m.Invoke(call.target, args));
+                invokeUnwrapped(() => m.Invoke(call.target, args));
             }
-            foreach (Delegate d in runtime.ToArray()) call1(() => d.DynamicInvoke(eventArgs));
+            foreach (Delegate d in runtime.ToArray()) invokeUnwrapped(() => d.DynamicInvoke(eventArgs));
         }
-        static void call1(Action a)
+        static void invokeUnwrapped(Action a)
         {
             try { a(); }
             catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }

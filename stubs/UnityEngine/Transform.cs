@@ -142,8 +142,7 @@ namespace UnityEngine
                 RectTransform p = parentTransform as RectTransform;
                 if (p == null) return Vector2.zero;
                 Rect r = p.rect;
-                Vector2 anchor = Vector2.Lerp(m_AnchorMin, m_AnchorMax, 0.5f);
-                anchor = new Vector2(Mathf.Lerp(m_AnchorMin.x, m_AnchorMax.x, m_Pivot.x), Mathf.Lerp(m_AnchorMin.y, m_AnchorMax.y, m_Pivot.y));
+                Vector2 anchor = new Vector2(Mathf.Lerp(m_AnchorMin.x, m_AnchorMax.x, m_Pivot.x), Mathf.Lerp(m_AnchorMin.y, m_AnchorMax.y, m_Pivot.y));
                 return r.min + Vector2.Scale(r.size, anchor);
             }
         }
