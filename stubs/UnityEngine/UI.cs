@@ -211,8 +211,6 @@ namespace UnityEngine.UI
             Vector3 d = p - pointerStart, now = content.localPosition;
             Vector3 target = new Vector3(horizontal ? contentStart.x + d.x : now.x, vertical ? contentStart.y + d.y : now.y, now.z);
             content.localPosition = target;
-            m_Velocity = (Vector2)(target - lastDrag) / Time.unscaledDeltaTime;
-            lastDrag = target;
         }
         public virtual void OnEndDrag(PointerEventData eventData) { dragging = false; }
 
@@ -220,6 +218,9 @@ namespace UnityEngine.UI
         {
             if (content == null) return;
             Vector3 p = content.localPosition;
+            // While dragging, the velocity eases toward the content's motion this frame, so a resting finger lets it fall.
+            if (dragging) m_Velocity = Vector2.Lerp(m_Velocity, (Vector2)(p - lastDrag) / Time.unscaledDeltaTime, Time.unscaledDeltaTime * 10);
+            lastDrag = p;
             Vector2 size = content.rect.size;
             if (seen && p == lastPosition && size == lastSize) return;
             seen = true;
@@ -406,9 +407,9 @@ namespace UnityEngine.EventSystems
         internal static void send<T>(GameObject go, PointerEventData data, Action<T> call) where T : class
         {
             if (go == null || !go.activeInHierarchy) return;
-            foreach (T h in go.GetComponents<T>())
+            // The enabled handlers are gathered first and then all called, even if one hides the object.
+            foreach (T h in go.GetComponents<T>().Where(h => !(h is Behaviour b) || (b && b.isActiveAndEnabled)).ToList())
             {
-                if (h is Behaviour b && (!b || !b.isActiveAndEnabled)) continue;
                 try { call(h); } catch (Exception ex) { Engine.report(ex); }
             }
         }
