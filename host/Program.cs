@@ -170,6 +170,12 @@ namespace Host
             if (value is Object u) return u.name;
             if (value is System.Collections.IEnumerable list && !(value is string))
                 return "[" + string.Join(", ", list.Cast<object>().Select(show)) + "]";
+            Type type = value.GetType();
+            // A struct with no text of its own shows its public fields and properties.
+            if (type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(ValueType))
+                return "{ " + string.Join(", ", type.GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + " = " + show(f.GetValue(value)))
+                    .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0 && p.CanRead)
+                    .Select(p => p.Name + " = " + show(p.GetValue(value))))) + " }";
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

@@ -354,6 +354,10 @@ namespace Host
             move.hoverSprite = Build.Sprite("move button hover");
             move.leftButton = Build.Img("Left", strip, -380, 0, 300, 260, move.normalSprite).rectTransform;
             move.rightButton = Build.Img("Right", strip, 380, 0, 300, 260, move.normalSprite).rectTransform;
+            move.onLeftStart.AddPersistentListener(move, "setHover", move.leftButton.GetComponent<Image>());
+            move.onLeftStop.AddPersistentListener(move, "setNormal", move.leftButton.GetComponent<Image>());
+            move.onRightStart.AddPersistentListener(move, "setHover", move.rightButton.GetComponent<Image>());
+            move.onRightStop.AddPersistentListener(move, "setNormal", move.rightButton.GetComponent<Image>());
         }
 
         static CoinViewController CoinView(Transform parent, float x, float y)

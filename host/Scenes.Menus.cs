@@ -208,7 +208,9 @@ namespace Host
             Build.Btn("Rate", popup.transform, "Rate", 0, 100, rate, "rate");
             Build.Btn("Later", popup.transform, "Later", 0, -50, rate, "later");
             Build.Btn("Never", popup.transform, "Never", 0, -200, rate, "never");
-            Build.Btn("Rate", canvas, "Rate", -130, -750, popup, "show");
+            // Offered once a visit: the popup answers one press, so the button hides itself.
+            Button offer = Build.Btn("Rate", canvas, "Rate", -130, -750, popup, "show");
+            offer.onClick.AddPersistentListener(offer.gameObject, "SetActive", false);
         }
 
         // The map: a horizontal scroll of boards cloned from the one template in its content.
