@@ -1,6 +1,7 @@
 // The start: registers the game's scenes and resources, loads StartMenu and runs typed commands, one a line,
 // from standard input or from the file named as the first argument.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -152,17 +153,22 @@ namespace Host
             {
                 if (c is Transform) continue;
                 b.Append("  ").Append(c.GetType().Name).Append('\n');
-                foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                    b.Append("    ").Append(f.Name).Append(" = ").Append(show(f.GetValue(c))).Append('\n');
-                foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                    if (p.GetIndexParameters().Length == 0 && p.CanRead)
-                    {
-                        object value;
-                        try { value = p.GetValue(c); } catch (TargetInvocationException) { continue; }
-                        b.Append("    ").Append(p.Name).Append(" = ").Append(show(value)).Append('\n');
-                    }
+                foreach (string member in members(c)) b.Append("    ").Append(member).Append('\n');
             }
             return b.ToString();
+        }
+        // "name = value" for each public field, and each readable property the type itself declares.
+        static IEnumerable<string> members(object target)
+        {
+            foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                yield return f.Name + " = " + show(f.GetValue(target));
+            foreach (PropertyInfo p in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                if (p.GetIndexParameters().Length == 0 && p.CanRead)
+                {
+                    object value;
+                    try { value = p.GetValue(target); } catch (TargetInvocationException) { continue; }
+                    yield return p.Name + " = " + show(value);
+                }
         }
         static string show(object value)
         {
@@ -173,9 +179,7 @@ namespace Host
             Type type = value.GetType();
             // A struct with no text of its own shows its public fields and properties.
             if (type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.GetMethod("ToString", Type.EmptyTypes).DeclaringType == typeof(ValueType))
-                return "{ " + string.Join(", ", type.GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + " = " + show(f.GetValue(value)))
-                    .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0 && p.CanRead)
-                    .Select(p => p.Name + " = " + show(p.GetValue(value))))) + " }";
+                return "{ " + string.Join(", ", members(value)) + " }";
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

@@ -352,12 +352,13 @@ namespace Host
             move.releaseWhileOut = true;
             move.normalSprite = Build.Sprite("move button");
             move.hoverSprite = Build.Sprite("move button hover");
-            move.leftButton = Build.Img("Left", strip, -380, 0, 300, 260, move.normalSprite).rectTransform;
-            move.rightButton = Build.Img("Right", strip, 380, 0, 300, 260, move.normalSprite).rectTransform;
-            move.onLeftStart.AddPersistentListener(move, "setHover", move.leftButton.GetComponent<Image>());
-            move.onLeftStop.AddPersistentListener(move, "setNormal", move.leftButton.GetComponent<Image>());
-            move.onRightStart.AddPersistentListener(move, "setHover", move.rightButton.GetComponent<Image>());
-            move.onRightStop.AddPersistentListener(move, "setNormal", move.rightButton.GetComponent<Image>());
+            Image left = Build.Img("Left", strip, -380, 0, 300, 260, move.normalSprite), right = Build.Img("Right", strip, 380, 0, 300, 260, move.normalSprite);
+            move.leftButton = left.rectTransform;
+            move.rightButton = right.rectTransform;
+            move.onLeftStart.AddPersistentListener(move, "setHover", left);
+            move.onLeftStop.AddPersistentListener(move, "setNormal", left);
+            move.onRightStart.AddPersistentListener(move, "setHover", right);
+            move.onRightStop.AddPersistentListener(move, "setNormal", right);
         }
 
         static CoinViewController CoinView(Transform parent, float x, float y)

@@ -160,7 +160,7 @@ namespace UnityEngine.UI
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 m_Velocity;
         bool dragging, seen;
-        Vector3 pointerStart, contentStart, lastDrag, lastPosition;
+        Vector3 pointerStart, contentStart, lastPosition;
         Vector2 lastSize;
 
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -201,7 +201,7 @@ namespace UnityEngine.UI
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
             if (!isActiveAndEnabled || !pointerLocal(eventData, out pointerStart)) return;
-            contentStart = lastDrag = content.localPosition;
+            contentStart = content.localPosition;
             m_Velocity = Vector2.zero;
             dragging = true;
         }
@@ -219,8 +219,7 @@ namespace UnityEngine.UI
             if (content == null) return;
             Vector3 p = content.localPosition;
             // While dragging, the velocity eases toward the content's motion this frame, so a resting finger lets it fall.
-            if (dragging) m_Velocity = Vector2.Lerp(m_Velocity, (Vector2)(p - lastDrag) / Time.unscaledDeltaTime, Time.unscaledDeltaTime * 10);
-            lastDrag = p;
+            if (dragging) m_Velocity = Vector2.Lerp(m_Velocity, (Vector2)(p - lastPosition) / Time.unscaledDeltaTime, Time.unscaledDeltaTime * 10);
             Vector2 size = content.rect.size;
             if (seen && p == lastPosition && size == lastSize) return;
             seen = true;
@@ -394,7 +393,11 @@ namespace UnityEngine.EventSystems
 
         static bool handles<T>(GameObject go) where T : class
         {
-            return go.activeInHierarchy && go.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled);
+            return go.activeInHierarchy && enabled<T>(go).Any();
+        }
+        static IEnumerable<T> enabled<T>(GameObject go) where T : class
+        {
+            return go.GetComponents<T>().Where(h => !(h is Behaviour b) || (b && b.isActiveAndEnabled));
         }
         // The first object from go upward (go included) with an enabled component handling T.
         internal static GameObject handler<T>(GameObject go) where T : class { return up(go, handles<T>); }
@@ -408,7 +411,7 @@ namespace UnityEngine.EventSystems
         {
             if (go == null || !go.activeInHierarchy) return;
             // The enabled handlers are gathered first and then all called, even if one hides the object.
-            foreach (T h in go.GetComponents<T>().Where(h => !(h is Behaviour b) || (b && b.isActiveAndEnabled)).ToList())
+            foreach (T h in enabled<T>(go).ToList())
             {
                 try { call(h); } catch (Exception ex) { Engine.report(ex); }
             }
