@@ -64,8 +64,7 @@ public class CoinViewController : MonoBehaviour{
 	}
 	public static void UpdateUIAll(float delay = 0, float duration = 0.6f){
 		foreach (var coinText in FindObjectsOfType<CoinViewController>()) {
-			// The delay and duration passed in are ignored; every view uses 0 and 0.6 s.
-			coinText.UpdateUI (0,0.6f);
+			coinText.UpdateUI (delay, duration);
 		}
 	}
 }

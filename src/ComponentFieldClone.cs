@@ -54,9 +54,11 @@ public class ComponentFieldClone : MonoBehaviour {
 
         FieldInfo toFieldInfo = null;
         object _fieldObject = _to;
+        object[] toObjects = new object[toParths.Length];
         // Walks every segment but the last into its containing object, so the final field is set
         // on that container.
         for (int i = 0; i < toParths.Length; i++) {
+            toObjects[i] = _fieldObject;
             toFieldInfo = _fieldObject.GetType().GetField(toParths[i]);
             if (i < toParths.Length - 1) {
                 _fieldObject = toFieldInfo.GetValue(_fieldObject);
@@ -64,5 +66,9 @@ public class ComponentFieldClone : MonoBehaviour {
         }
 
         toFieldInfo.SetValue(_fieldObject, fromValue);
+        // A struct on the path is a boxed copy, so each one is set back into the object that holds it.
+        for (int i = toParths.Length - 2; i >= 0 && toObjects[i + 1].GetType().IsValueType; i--) {
+            toObjects[i].GetType().GetField(toParths[i]).SetValue(toObjects[i], toObjects[i + 1]);
+        }
     }
 }

@@ -81,7 +81,7 @@ public class CountdownController : MonoBehaviour
         System.TimeSpan myTimeSpan = System.TimeSpan.FromSeconds(time);
 
         string sTime = string.Empty;
-        if (myTimeSpan.Hours != 0)
+        if (myTimeSpan.TotalHours >= 1)
         {
             sTime = string.Format("{0:D2}:{1:D2}:{2:D2}",
                                     myTimeSpan.Days * 24 + myTimeSpan.Hours,

@@ -7,7 +7,7 @@ public static class FreeCoinPref
     public static float getTime()
     {
         // DateTime ticks are 100 ns, so dividing by 10,000,000 gives seconds.
-        double currentTime = System.DateTime.Now.Ticks / 10000000.0;
+        double currentTime = System.DateTime.UtcNow.Ticks / 10000000.0;
         double previousTime;
         // With nothing stored, or text that fails to parse, the elapsed time is huge, so the
         // reward counts as available.
@@ -20,7 +20,7 @@ public static class FreeCoinPref
 
     public static void resetTime()
     {
-        double currentTime = System.DateTime.Now.Ticks / 10000000.0;
+        double currentTime = System.DateTime.UtcNow.Ticks / 10000000.0;
         PlayerPrefs.SetString(key, currentTime.ToString());
         PlayerPrefs.Save();
     }

@@ -26,9 +26,9 @@ public static class InterstitialAds
         interstitial.OnAdOpening += HandleOnAdOpened;
         // Called when the ad is closed.
         interstitial.OnAdClosed += HandleOnAdClosed;
-        // After each close a new InterstitialAd is built and loaded, since one instance is shown
-        // once. Handlers stay on the old instance.
-        interstitial.OnAdClosed += (sender, args) => { init(); };
+        // After each close the shown instance is destroyed and a new one is built and loaded, since
+        // one instance is shown once.
+        interstitial.OnAdClosed += (sender, args) => { interstitial.Destroy(); init(); };
         // Called when the ad click caused the user to leave the application.
         interstitial.OnAdLeavingApplication += HandleOnAdLeavingApplication;
 

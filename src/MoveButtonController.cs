@@ -34,8 +34,11 @@ public class MoveButtonController : MultipleTouchBehaviour
 			// A second touch is ignored while one is active, so only one finger steers.
 			if (touching) return;
 			touching = true;
+			// Each touch keeps its own flag, so a finger that was released stays out once another
+			// one steers.
+			bool active = true;
 			touch.onTouchStart = (screenPosition) => {
-				if (!touching) return;
+				if (!active) return;
 				// Needs Camera.main; the world point is then mapped into each button's local
 				// rectangle.
 				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
@@ -55,13 +58,13 @@ public class MoveButtonController : MultipleTouchBehaviour
 				else if (releaseWhileOut)
 				{
 					releaseTouch();
-					// Clearing touching also makes this touch's later callbacks return early.
-					touching = false;
+					// Clearing active also makes this touch's later callbacks return early.
+					touching = active = false;
 				}
 			};
 
 			touch.onDragging = (screenPosition) => {
-				if (!touching) return;
+				if (!active) return;
 				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
 
 				bool isRight = rightButton.rect.Contains(rightButton.InverseTransformPoint(position));
@@ -78,17 +81,17 @@ public class MoveButtonController : MultipleTouchBehaviour
 				else if (releaseWhileOut)
 				{
 					releaseTouch();
-					touching = false;
+					touching = active = false;
 				}
 			};
 
 			touch.onTouchEnd = (screenPosition) => {
-				if (!touching) return;
+				if (!active) return;
 				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
 
 				// Lifting the finger always releases, wherever it ends.
 				releaseTouch();
-				touching = false;
+				touching = active = false;
 			};
 		};
 	}

@@ -109,6 +109,7 @@ public class MultipleLineDrawController : MultipleTouchBehaviour
         var lines = otherLine.drawers.Aggregate(new List<UILine>(), (result, _drawer) => { result.AddRange(_drawer.lines); return result; }).ToArray();
 
         var drawer = generateNewDrawer();
+        drawers.Add(drawer);
         foreach (var line in lines)
         {
             var newLine = Instantiate(drawer.linePrefab, drawer.transform, false);

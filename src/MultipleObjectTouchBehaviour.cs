@@ -8,7 +8,7 @@ using UnityEngine;
 public class MultipleObjectTouchBehaviour : MultipleTouchBehaviour {
     public string touchTag;
     new void Awake () {
-        
+        base.Awake();
         multiTouchController.registerNewTouch = (MultipleTouchController.Touch touch) => {
             // Only a touch that begins while no finger is down is routed. Later fingers only
             // change count.

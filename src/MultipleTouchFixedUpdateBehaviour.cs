@@ -7,6 +7,9 @@ using UnityEngine;
 public abstract class MultipleTouchFixedUpdateBehaviour : MonoBehaviour {
     public MultipleTouchController multiTouchController;
     Vector3 lastMousePosition;
+    // The button's state at the last fixed step: Input's down and up flags last one frame, which
+    // may hold no fixed step.
+    bool mouseHeld;
 
     protected void Awake () {
         // A controller assigned elsewhere is kept; one is created only if none exists.
@@ -16,11 +19,11 @@ public abstract class MultipleTouchFixedUpdateBehaviour : MonoBehaviour {
     }
     void FixedUpdate () {
         if (Input.touchCount == 0) {
-            if (Input.GetMouseButtonUp(0)){
+            if (mouseHeld && !Input.GetMouseButton(0)){
                 multiTouchController.touchUpdate(TouchPhase.Ended, -1, Input.mousePosition);
             }
             // With else-if, a frame that has a press reports no Moved.
-            if (Input.GetMouseButtonDown(0)) {
+            if (!mouseHeld && Input.GetMouseButton(0)) {
                 multiTouchController.touchUpdate(TouchPhase.Began, -1, Input.mousePosition);
                 lastMousePosition = Input.mousePosition;
             } else if (Input.GetMouseButton(0)) {
@@ -31,6 +34,7 @@ public abstract class MultipleTouchFixedUpdateBehaviour : MonoBehaviour {
                     multiTouchController.touchUpdate(TouchPhase.Moved, -1, Input.mousePosition);
                 }
             }
+            mouseHeld = Input.GetMouseButton(0);
         } else {
             for (int i = 0; i < Input.touchCount; i++) {
                 Touch touch = Input.touches[i];

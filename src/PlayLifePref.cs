@@ -30,7 +30,7 @@ public static class PlayLifePref{
 	static double getLifeDouble(){
 		// Ticks / 1e7 gives seconds. Example: 30 minutes since lastFillTime means 1800 / 1200 =
 		// 1.5 lives.
-		double now = DateTime.Now.Ticks / 1e7;
+		double now = DateTime.UtcNow.Ticks / 1e7;
 		double lastFillTime = getLastTime ();
 		double passedTime = now - lastFillTime;
 		double result = passedTime / lifeFillTime;
@@ -45,7 +45,7 @@ public static class PlayLifePref{
 		return result;
 	}
 	public static void setLife(double numberOfLife){
-		double now = DateTime.Now.Ticks / 1e7;
+		double now = DateTime.UtcNow.Ticks / 1e7;
 		// Sets the stored time so that getLifeDouble returns numberOfLife right now.
 		double lastFillTime = now - numberOfLife * lifeFillTime;
 		setLastTime (lastFillTime);

@@ -49,8 +49,8 @@ public class PolygonToMesh : MonoBehaviour
         // Planar UVs from local x and y, so the texture tiles with the polygon's size instead of
         // stretching.
         msh.uv = vertices3D.Select(vertice => new Vector2(vertice.x * polygonTextureScale, vertice.y * polygonTextureScale)).ToArray();
-        msh.RecalculateTangents();
         msh.RecalculateNormals();
+        msh.RecalculateTangents();
         msh.RecalculateBounds();
 
         var MeshRenderer = gameObject.GetComponent<MeshRenderer>();

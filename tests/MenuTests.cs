@@ -138,7 +138,7 @@ public class MenuTests
     [Fact] public void FreeCoinVideoReturnsWhen605SecondsHavePassed() => Sandbox.Run(FreeCoinWaitBody);
     static void FreeCoinWaitBody()
     {
-        PlayerPrefs.SetString("freeCoin", (DateTime.Now.Ticks / 1e7 - 600).ToString());
+        PlayerPrefs.SetString("freeCoin", (DateTime.UtcNow.Ticks / 1e7 - 600).ToString());
         Program.Boot();
         Assert.InRange(FreeCoinPref.getTime(), 600f, 601f);
         Assert.False(Shown("Canvas/Free Coin/Video"));
@@ -146,7 +146,7 @@ public class MenuTests
         Program.Run("wait 4");
         Assert.False(Shown("Canvas/Free Coin/Video"));
         // The clock moves on while the countdown runs: its end brings the video back.
-        PlayerPrefs.SetString("freeCoin", (DateTime.Now.Ticks / 1e7 - 606).ToString());
+        PlayerPrefs.SetString("freeCoin", (DateTime.UtcNow.Ticks / 1e7 - 606).ToString());
         Program.Run("wait 2");
         Assert.True(Shown("Canvas/Free Coin/Video"));
         NoErrors();
@@ -192,7 +192,7 @@ public class MenuTests
     static void LifePrefBody()
     {
         Assert.Equal(5f, PlayLifePref.getLife());
-        double now = DateTime.Now.Ticks / 1e7;
+        double now = DateTime.UtcNow.Ticks / 1e7;
         PlayerPrefs.SetString("Life", (now - 30 * 60).ToString());
         Assert.Equal(1.5f, PlayLifePref.getLife(), 2);
         PlayLifePref.minusLife();

@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using Host;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The public utilities no scene uses (J20), called directly, and the triangulator's rules.</summary>
@@ -57,6 +59,8 @@ public class UtilityTests
         ComponentFieldClone.CloneFieldInfo pair = new ComponentFieldClone.CloneFieldInfo { from = from, to = to };
         ComponentFieldClone.copyVariable(pair, "from.relativeForce", pair, "to.relativeForce");
         Assert.Equal(new Vector2(3, 4), to.relativeForce);
+        ComponentFieldClone.copyVariable(pair, "from.relativeForce.y", pair, "to.relativeForce.x");   // into a struct's field
+        Assert.Equal(new Vector2(4, 4), to.relativeForce);
     }
 
     [Fact] public void OrderPreferenceReportsAnOrderNotYetRenewed() => Sandbox.Run(OrderBody);
@@ -123,7 +127,13 @@ public class UtilityTests
             new GameObject("Router").AddComponent<MultipleObjectTouchBehaviour>().touchTag = "a";
             new GameObject("Fixed Router").AddComponent<MultipleObjectTouchFixedUpdateBehaviour>().touchTag = "b";
             new GameObject("Late Router").AddComponent<MultipleObjectTouchLateUpdateBehaviour>().touchTag = "c";
-            foreach (string name in new[] { "a", "a top", "b", "c" })
+            // One that takes a press only while the event system reports a pointer down on its surface.
+            GameObject surface = Build.Ui("Trigger Router", Build.Canvas("Canvas"), 0, 0, 1080, 1920).gameObject;
+            surface.AddComponent<Image>();
+            MultipleObjectTouchBehaviour triggered = surface.AddComponent<MultipleObjectTouchBehaviour>();
+            triggered.touchTag = "d";
+            triggered.useEventTrigger = true;
+            foreach (string name in new[] { "a", "a top", "b", "c", "d" })
             {
                 GameObject block = new GameObject(name);
                 block.transform.position = new Vector3(name[0] == 'a' ? -3 : name == "b" ? 0 : 3, 0, 0);
@@ -150,5 +160,19 @@ public class UtilityTests
         Assert.True(new Vector3(-3, 0, 0) == GameObject.Find("a").transform.position);
         Assert.True(new Vector3(0, 1, 0) == GameObject.Find("b").transform.position);
         Assert.True(new Vector3(3, 1, 0) == GameObject.Find("c").transform.position);
+        Assert.True(new Vector3(3, 1, 0) == GameObject.Find("d").transform.position);
+
+        // With fixed steps longer than a frame, the fixed-step router still sees a press and a release
+        // that fall in frames with no step.
+        Time.fixedDeltaTime = 0.06f;
+        MultipleTouchController fixedTouches = GameObject.Find("Fixed Router").GetComponent<MultipleObjectTouchFixedUpdateBehaviour>().multiTouchController;
+        Input.SetPointer(new Vector2(540, 1060), true);
+        Engine.RunFrames(3);
+        Input.SetPointer(new Vector2(540, 860), true);
+        Engine.RunFrames(3);
+        Input.SetPointer(new Vector2(540, 860), false);
+        Engine.RunFrames(3);
+        Assert.True(new Vector3(0, -1, 0) == GameObject.Find("b").transform.position);
+        Assert.Empty(fixedTouches.touches);
     }
 }

@@ -37,5 +37,12 @@ namespace GoogleMobileAds.Api
             AdService.Raise(this, OnAdOpening, EventArgs.Empty, "interstitial opening");
             AdService.Raise(this, OnAdClosed, EventArgs.Empty, "interstitial closed");
         }
+
+        // Releases the ad: it can't be shown again.
+        public void Destroy()
+        {
+            loaded = false;
+            UnityEngine.Debug.Log("[ads] interstitial destroyed");
+        }
     }
 }
