@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The Game scene's jobs (J10–J19), driven through the host as a player would, and the rules they rest on.</summary>
+/// <summary>The Game scene's jobs, driven through the host as a player would, and the rules they rest on.</summary>
 public class GameTests
 {
     const string L1 = "World/Level 1(Clone)/", Done = "Canvas/Finish/GameComplete";
@@ -27,7 +27,7 @@ public class GameTests
     static float LineWidth() { return Find("Canvas/Lines/Lines").GetComponentInChildren<UILineRenderer>(true).widthMultiplier; }
     static string BodySprite(string truck) { return Find(truck + "/Body").GetComponent<SpriteRenderer>().sprite.name; }
 
-    // ---------------- J10 play a level ----------------
+    // ---------------- play a level ----------------
     [Fact] public void PlayingALevelSetsItUpAndTheFirstMoveStartsTheClockForALife() => Sandbox.Run(PlayingALevelBody);
     static void PlayingALevelBody()
     {
@@ -56,7 +56,7 @@ public class GameTests
         Assert.Equal(16, LineWidth());
     }
 
-    // ---------------- J11 draw lines ----------------
+    // ---------------- draw lines ----------------
     [Fact] public void DraggingDrawsALineThatBecomesABody() => Sandbox.Run(DrawingBody);
     static void DrawingBody()
     {
@@ -100,7 +100,7 @@ public class GameTests
         Assert.InRange(end, -550 + 9, -550 + 20);                // the ground's top is at screen y 410
     }
 
-    // ---------------- J12 drive ----------------
+    // ---------------- drive ----------------
     [Fact] public void MoveButtonsBlendTheMotorsAndBodyForceInAndOut() => Sandbox.Run(DriveBody);
     static void DriveBody()
     {
@@ -133,7 +133,7 @@ public class GameTests
         Assert.Equal(0, boxTruck.behindWheel.motor.motorSpeed);
     }
 
-    // ---------------- J13 finish ----------------
+    // ---------------- finish ----------------
     [Fact] public void CollectedRocksCompleteTheLevelWithStarsCoinsAndANextLevel() => Sandbox.Run(CompleteBody);
     static void CompleteBody()
     {
@@ -175,7 +175,7 @@ public class GameTests
         Assert.Equal(0, Find("World/Level 3(Clone)/Box Complete/View/Data").GetComponent<BoxGameCompleteData>().lines);
     }
 
-    // ---------------- J14 fail ----------------
+    // ---------------- fail ----------------
     [Fact] public void TheTruckFallingOutFailsTheLevelAndRestartReloadsIt() => Sandbox.Run(FailBody);
     static void FailBody()
     {
@@ -189,7 +189,7 @@ public class GameTests
         Assert.Contains("event Game Reset_Level=Fail_1", Logged());
     }
 
-    // ---------------- J15 pause menu ----------------
+    // ---------------- pause menu ----------------
     [Fact] public void ThePauseMenuStopsTimeSharesAndLeavesWithTheLifeAlerts() => Sandbox.Run(PauseBody);
     static void PauseBody()
     {
@@ -225,7 +225,7 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // ---------------- J16 hints ----------------
+    // ---------------- hints ----------------
     [Fact] public void AHintCostsCoinsOrAVideoAndShowsTheLevelsHintImage() => Sandbox.Run(HintBody);
     static void HintBody()
     {
@@ -247,7 +247,7 @@ public class GameTests
         Assert.Contains("event Game Buy_Coin=S_Hint_Ads_lv1", Logged());
     }
 
-    // ---------------- J17 gifts ----------------
+    // ---------------- gifts ----------------
     [Fact] public void GiftsInPlayAreClaimedAndRestyleTheScene() => Sandbox.Run(GiftsInPlayBody);
     static void GiftsInPlayBody()
     {
@@ -291,7 +291,7 @@ public class GameTests
         Assert.Equal(16, LineWidth());
     }
 
-    // ---------------- J18 ads ----------------
+    // ---------------- ads ----------------
     [Fact] public void TheBannerLoadsAndAVideoClosedEarlyGivesNoReward() => Sandbox.Run(AdsBody);
     static void AdsBody()
     {
@@ -314,7 +314,7 @@ public class GameTests
         Assert.True(Shown("Canvas/Hint Popup"));
     }
 
-    // ---------------- J19 analytics ----------------
+    // ---------------- analytics ----------------
     [Fact] public void AnalyticsReportLeavingTheGameAndGoingBack() => Sandbox.Run(AnalyticsBody);
     static void AnalyticsBody()
     {
@@ -330,7 +330,7 @@ public class GameTests
         Assert.Contains("event Game Back_To_Menu=Level_1", Logged());
     }
 
-    // ---------------- J20 utilities the scenes use ----------------
+    // ---------------- utilities the scenes use ----------------
     [Fact] public void SceneUtilitiesShapeTheBannerAreaGroundAndTruck() => Sandbox.Run(SceneUtilitiesBody);
     static void SceneUtilitiesBody()
     {

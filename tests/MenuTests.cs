@@ -1,4 +1,4 @@
-// The start menu and level menu jobs (J1-J9) driven through the host, and the rules they rest on.
+// The start menu and level menu jobs, driven through the host, and the rules they rest on.
 using System;
 using System.IO;
 using System.Threading;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The public utilities no scene uses (J20), called directly, and the triangulator's rules.</summary>
+/// <summary>The public utilities no scene uses, called directly, and the triangulator's rules.</summary>
 public class UtilityTests
 {
     static byte[] Wav(int samples, int rate)
