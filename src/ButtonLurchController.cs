@@ -23,7 +23,7 @@ public class ButtonLurchController : MonoBehaviour {
         
         // A clip named Lurch must exist in a Resources folder, because the lines below use it
         // without a null check.
-        clip = Resources.Load("Lurch", typeof(AnimationClip)) as AnimationClip;
+        clip = Resources.Load<AnimationClip>("Lurch");
         anim = GetComponent<Animation>();
         if (anim == null) {
             anim = gameObject.AddComponent<Animation>();

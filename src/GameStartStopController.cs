@@ -14,18 +14,18 @@ public class GameStartStopController : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        LineUpdater lineUpdater = (LineUpdater)FindObjectOfType(typeof(LineUpdater));
+        LineUpdater lineUpdater = FindObjectOfType<LineUpdater>();
         if (lineUpdater != null) {
             lineUpdater.onLineInit.AddListener((LinePhysics2D drawer) => { drawingLine.Add(drawer); UpdateStatus(); });
             lineUpdater.onLineFinish.AddListener((LinePhysics2D drawer) => { drawingLine.Remove(drawer); UpdateStatus(); });
         }
 
-        MoveButtonController moveButton = (MoveButtonController)FindObjectOfType(typeof(MoveButtonController));
+        MoveButtonController moveButton = FindObjectOfType<MoveButtonController>();
         if (moveButton != null) {
             System.Action onButtonStart = () => {
                 if (!started) {
                     started = true;
-                    TimeCounterController timeUI = (TimeCounterController)FindObjectOfType(typeof(TimeCounterController));
+                    TimeCounterController timeUI = FindObjectOfType<TimeCounterController>();
                     if (timeUI != null) {
                         timeUI.startCount();
                     }
@@ -56,7 +56,7 @@ public class GameStartStopController : MonoBehaviour {
         } else {
             if (drawingLine.Count != 0) {
                 started = true;
-                TimeCounterController timeUI = (TimeCounterController)FindObjectOfType(typeof(TimeCounterController));
+                TimeCounterController timeUI = FindObjectOfType<TimeCounterController>();
                 if (timeUI != null) {
                     timeUI.startCount();
                 }

@@ -16,9 +16,9 @@ public class LineCounterController : MonoBehaviour {
     // Use this for initialization
     void Start() {
         // Assumes a LevelPrefabController exists in the scene when this starts.
-        LevelPrefabController levelInfo = (LevelPrefabController)FindObjectOfType(typeof(LevelPrefabController));
+        LevelPrefabController levelInfo = FindObjectOfType<LevelPrefabController>();
         solvableLine = levelInfo.solveLines;
-        LineUpdater lineUpdater = (LineUpdater)FindObjectOfType(typeof(LineUpdater));
+        LineUpdater lineUpdater = FindObjectOfType<LineUpdater>();
         if (lineUpdater != null) {
             lineUpdater.onNewLineCreated.AddListener((LinePhysics2D drawer) => { addNewLine(); });
         }

@@ -41,7 +41,7 @@ public class MoveButtonController : MultipleTouchBehaviour
 				if (!active) return;
 				// Needs Camera.main; the world point is then mapped into each button's local
 				// rectangle.
-				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
+				Vector3 position = Camera.main.ScreenToWorldPoint(screenPosition);
 
 				bool isRight = rightButton.rect.Contains(rightButton.InverseTransformPoint(position));
 				bool isLeft = leftButton.rect.Contains(leftButton.InverseTransformPoint(position));
@@ -65,7 +65,7 @@ public class MoveButtonController : MultipleTouchBehaviour
 
 			touch.onDragging = (screenPosition) => {
 				if (!active) return;
-				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
+				Vector3 position = Camera.main.ScreenToWorldPoint(screenPosition);
 
 				bool isRight = rightButton.rect.Contains(rightButton.InverseTransformPoint(position));
 				bool isLeft = leftButton.rect.Contains(leftButton.InverseTransformPoint(position));
@@ -87,7 +87,7 @@ public class MoveButtonController : MultipleTouchBehaviour
 
 			touch.onTouchEnd = (screenPosition) => {
 				if (!active) return;
-				Vector3 position = Camera.main.ScreenToWorldPoint((Vector3)screenPosition);
+				Vector3 position = Camera.main.ScreenToWorldPoint(screenPosition);
 
 				// Lifting the finger always releases, wherever it ends.
 				releaseTouch();

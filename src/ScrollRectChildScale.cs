@@ -66,6 +66,6 @@ public class ScrollRectChildScale : MonoBehaviour {
 
         float a = (distanceX - startScale * halfwidth) / ((endScale - startScale) * halfwidth);
 
-        return scaleFrom + (float)(scaleTo - scaleFrom) * a;
+        return scaleFrom + (scaleTo - scaleFrom) * a;
     }
 }

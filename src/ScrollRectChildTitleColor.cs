@@ -67,6 +67,6 @@ public class ScrollRectChildTitleColor : MonoBehaviour {
 
         float a = (distanceX - startScale * halfwidth) / ((endScale - startScale) * halfwidth);
 
-        return scaleFrom + (float)(scaleTo - scaleFrom) * a;
+        return scaleFrom + (scaleTo - scaleFrom) * a;
     }
 }

@@ -24,7 +24,7 @@ public class TimeCounterController : MonoBehaviour {
     public UnityEvent onStartCount = new UnityEvent();
 
     void Start() {
-        LevelPrefabController levelInfo = (LevelPrefabController)FindObjectOfType(typeof(LevelPrefabController));
+        LevelPrefabController levelInfo = FindObjectOfType<LevelPrefabController>();
         // One second is taken off the level's time; a solveTime of 30 shows 29s at the start.
         solvableTime = levelInfo.solveTime - 1;
 

@@ -193,7 +193,6 @@ namespace UnityEngine
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return null;
         }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             return assets.Where(a => a.Key == path).Select(a => convert(a.Value, type)).FirstOrDefault(a => a != null);
