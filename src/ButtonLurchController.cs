@@ -142,7 +142,6 @@ public class ButtonLurchController : MonoBehaviour {
             //base the running time based on the current real time.
             AnimationState _currState = animation[clipName];    
             bool isPlaying = true; 
-            float _startTime = 0; 
             float _progressTime = 0; 
             float _timeAtLastFrame = 0; 
             float _timeAtCurrentFrame = 0; 

@@ -39,7 +39,7 @@ public class CoinCollectAnimationController : MonoBehaviour {
 			StartCoroutine(FuncGO.delayCoroutine(() => {
 				// MaxRadius is multiplied by this object's scale, so the splash spread follows the
 				// canvas scale.
-				var item = AnimateCollect(Prefabs[Random.Range(0, Prefabs.Length)], from, to, MaxRadius * this.transform.lossyScale.x, Random.Range(0f, 360f), MoveDuration, MoveCurve, SplashCurve, ScaleRange, ScaleCurve, parent);
+				AnimateCollect(Prefabs[Random.Range(0, Prefabs.Length)], from, to, MaxRadius * this.transform.lossyScale.x, Random.Range(0f, 360f), MoveDuration, MoveCurve, SplashCurve, ScaleRange, ScaleCurve, parent);
 			}, a == 0 ? 0 : Random.Range(0, GenerateDuration)));
 		}
 	}

@@ -47,7 +47,7 @@ public class GameCompleteGiftButtonController : MonoBehaviour
 
 	public void butttonClicked(){
 		if (lineGift.isGiftAvailable ()) {
-			var popup = Instantiate (lineGift, popupParent, false);
+			Instantiate (lineGift, popupParent, false);
 		} else {
 			ShopTruckList.Truck[] truck = ShopTruckList.trucks.Where (_truck => !_truck.isHadBought ()).ToArray ();
 			ShopLineList.Line[] line = ShopLineList.lines.Where (_line => !_line.isHadBought ()).ToArray ();
@@ -55,16 +55,16 @@ public class GameCompleteGiftButtonController : MonoBehaviour
 			if (truck.Length == 0 && line.Length == 0) {
 				
 			} else if (truck.Length > 0 && line.Length == 0) {
-				var popup = Instantiate (randomTruckGift, popupParent, false);
+				Instantiate (randomTruckGift, popupParent, false);
 			} else if (truck.Length == 0 && line.Length > 0) {
-				var popup = Instantiate (randomLineGift, popupParent, false);
+				Instantiate (randomLineGift, popupParent, false);
 			} else {
 				// Range(0, 2) on ints returns 0 or 1, so each popup type gets an even chance.
 				int randpopup = UnityEngine.Random.Range (0, 2);
 				if (randpopup == 0) {
-					var popup = Instantiate (randomTruckGift, popupParent, false);
+					Instantiate (randomTruckGift, popupParent, false);
 				} else {
-					var popup = Instantiate (randomLineGift, popupParent, false);
+					Instantiate (randomLineGift, popupParent, false);
 				}
 			}
 		}

@@ -8,7 +8,6 @@ public class HintCloseOnTruckMove : MonoBehaviour {
         MoveButtonController moveButtonController = FindObjectOfType<MoveButtonController>();
         if (moveButtonController != null)
         {
-            TruckController truck = GetComponent<TruckController>();
             bool invoked = false;
             moveButtonController.onLeftStart.AddListener(() =>
             {

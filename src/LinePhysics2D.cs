@@ -359,8 +359,7 @@ public class LinePhysics2D : MonoBehaviour
         var body = line.GetComponent<Rigidbody2D>();
         body.constraints = RigidbodyConstraints2D.None;
 
-        var defaultLength = prefabLineLength;
-        body.mass = Mathf.Max(prefabLineMass * (lineLength / defaultLength), minimumLineMass);
+        body.mass = Mathf.Max(prefabLineMass * (lineLength / prefabLineLength), minimumLineMass);
 
         addPolygonCollider(line.transform);
     }

@@ -87,8 +87,6 @@ public class MoveButtonController : MultipleTouchBehaviour
 
 			touch.onTouchEnd = (screenPosition) => {
 				if (!active) return;
-				Vector3 position = Camera.main.ScreenToWorldPoint(screenPosition);
-
 				// Lifting the finger always releases, wherever it ends.
 				releaseTouch();
 				touching = active = false;

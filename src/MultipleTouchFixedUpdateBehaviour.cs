@@ -37,7 +37,6 @@ public abstract class MultipleTouchFixedUpdateBehaviour : MonoBehaviour {
             mouseHeld = Input.GetMouseButton(0);
         } else {
             for (int i = 0; i < Input.touchCount; i++) {
-                Touch touch = Input.touches[i];
                 multiTouchController.touchUpdate(Input.touches[i]);
             }
         }

@@ -29,7 +29,6 @@ public abstract class MultipleTouchLateUpdateBehaviour : MonoBehaviour {
             }
         } else {
             for (int i = 0; i < Input.touchCount; i++) {
-                Touch touch = Input.touches[i];
                 multiTouchController.touchUpdate(Input.touches[i]);
             }
         }

@@ -53,9 +53,8 @@ public class PlayLifeViewCountdownController : MonoBehaviour{
 	/// </summary>
 	public static string secondsToString(float time){
 		TimeSpan t = TimeSpan.FromSeconds(time);
-		string answer = string.Format ("{0:D2}:{1:D2}", 
+		return string.Format ("{0:D2}:{1:D2}", 
 			t.Minutes, 
 			t.Seconds);
-		return answer;
 	}
 }

@@ -144,9 +144,6 @@ public class TransportationGameCompleteController : MonoBehaviour
 		);
 
 		StartCoroutine(showAds());
-
-
-		int starsInt = (stars[0] ? 100 : 0) + (stars[1] ? 10 : 0) + (stars[2] ? 1 : 0);
 	}
 
 	IEnumerator showAds ()

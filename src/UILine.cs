@@ -106,7 +106,6 @@ public class UILine : MonoBehaviour
         var material = linerenderer.material;
         var mainTexture = material.mainTexture;
 
-        float heighTime = widthMultiplier / mainTexture.height;
         float weidthTime = (float)mainTexture.width / mainTexture.height * widthMultiplier;
         material.SetTextureScale("_MainTex", new Vector2(lineLength / weidthTime, 1));
     }

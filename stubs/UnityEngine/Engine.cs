@@ -30,7 +30,6 @@ namespace UnityEngine
         class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float rate; }
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static float fixedAccumulator;
-        static bool inEndOfFrame;
 
         /// <summary>Called after the scripts' LateUpdate, where the UI's layout and input run.</summary>
         public static event Action onCanvasUpdate = delegate { };
@@ -76,9 +75,7 @@ namespace UnityEngine
             runInvokes();
             foreach (Behaviour b in behaviours()) if (b.started) callMessage(b, "LateUpdate");
             onCanvasUpdate();
-            inEndOfFrame = true;
             runCoroutines(true);
-            inEndOfFrame = false;
             foreach (KeyValuePair<float, Object> d in timedDestroy.ToArray())
                 if (Time.time >= d.Key) { timedDestroy.Remove(d); destroy(d.Value, 0); }
             flushDestroy();
