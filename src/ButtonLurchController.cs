@@ -45,11 +45,10 @@ public class ButtonLurchController : MonoBehaviour {
             if (eventTrigger == null) {
                 eventTrigger = gameObject.AddComponent<EventTrigger>();
             }
-            // Despite its name, this entry fires on PointerDown.
-            EventTrigger.Entry entryPointerEnter = new EventTrigger.Entry();
-            entryPointerEnter.eventID = EventTriggerType.PointerDown;
-            entryPointerEnter.callback.AddListener(onPointerEnter);
-            eventTrigger.triggers.Add(entryPointerEnter);
+            EventTrigger.Entry entryPointerDown = new EventTrigger.Entry();
+            entryPointerDown.eventID = EventTriggerType.PointerDown;
+            entryPointerDown.callback.AddListener(onPointerDown);
+            eventTrigger.triggers.Add(entryPointerDown);
             EventTrigger.Entry entryPointerClicked = new EventTrigger.Entry();
             entryPointerClicked.eventID = EventTriggerType.PointerClick;
             entryPointerClicked.callback.AddListener(onPointerClicked);
@@ -94,7 +93,7 @@ public class ButtonLurchController : MonoBehaviour {
                 Vector2 maxPos = transform.TransformPoint(transform.rect.max);
 
                 if (mousePos.x > minPos.x && mousePos.x < maxPos.x && mousePos.y > minPos.y && mousePos.y < maxPos.y){
-                    onPointerEnter();
+                    onPointerDown();
                     // handon records that the press began inside, so a click needs both press and
                     // release inside.
                     this.handon = true;
@@ -121,7 +120,7 @@ public class ButtonLurchController : MonoBehaviour {
         onClicked.Invoke();
     }
 
-    void onPointerEnter (BaseEventData data = null) {
+    void onPointerDown (BaseEventData data = null) {
         // A disabled component ignores presses. StopAllCoroutines cancels a running PlayAnimation.
         if (!this.enabled) return;
         StopAllCoroutines();

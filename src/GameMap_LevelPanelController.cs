@@ -76,9 +76,9 @@ public class GameMap_LevelPanelController : MonoBehaviour {
         RectTransform levelTemplate = board.Find("Level").GetComponent<RectTransform>();
 
         int itemInCurrentBoard = 0;
-        // Carries "previous level passed" into the second loop; it starts from level 0's own state
-        // because level 0 has no predecessor.
-        bool levelPreoping = GameLevelList.i.levels[0].levelPassed();
+        // Read by the second loop; it starts from level 0's own state because level 0 has no
+        // predecessor.
+        bool previousLevelPassed = GameLevelList.i.levels[0].levelPassed();
         for (int i = 0; i < GameLevelList.numberOfLevels; i++) {
             // A full board is closed off: its level template is destroyed, a fresh board is cloned
             // and its lock is set up like the first one.
@@ -126,7 +126,7 @@ public class GameMap_LevelPanelController : MonoBehaviour {
             bool levelPreOpen = levelInfo.isLevelPreopen();
             // A level is playable if it is within preOpenLevel, already passed, bought through the
             // preopen popup, or follows a passed level.
-            bool preOpen = i < preOpenLevel || levelPassed || levelPreOpen || levelPreoping;
+            bool preOpen = i < preOpenLevel || levelPassed || levelPreOpen || previousLevelPassed;
             levelTile.SetView(i, numberOfStar, preOpen);
             // levelTile and levelInfo are declared inside the loop, so each listener captures its
             // own level.
@@ -138,7 +138,7 @@ public class GameMap_LevelPanelController : MonoBehaviour {
             }
             // Must run after SetView so the next level sees this level's result rather than its
             // own.
-            levelPreoping = levelPassed;
+            previousLevelPassed = levelPassed;
         }
 
         Destroy(boardTemplate.gameObject);

@@ -48,9 +48,9 @@ public class GamePlayGiftButtonController : MonoBehaviour
 		// Both claim handlers repaint every updater present when the claim happens, so new skins
 		// show without reloading the scene.
 		Action lineGiftClaimed = () => {
-			var trucks = FindObjectsOfType<LineUpdater>();
-			foreach(var truck in trucks){
-				truck.UpdateLine();
+			var lines = FindObjectsOfType<LineUpdater>();
+			foreach(var line in lines){
+				line.UpdateLine();
 			}
 		};
 

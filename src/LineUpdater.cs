@@ -7,7 +7,7 @@ public class LineUpdater : MonoBehaviour
     public MultipleLineDrawController.LineEvent onLineFinish;
     public MultipleLineDrawController.LineEvent onNewLineCreated;
 
-    private MultipleLineDrawController newTransform;
+    private MultipleLineDrawController lineController;
 
     void Start()
     {
@@ -20,7 +20,7 @@ public class LineUpdater : MonoBehaviour
     /// </summary>
     public void UpdateLine()
     {
-        var currentTransform = newTransform;
+        var oldLineController = lineController;
 
         var id = ShopLineList.getLinePreuse();
         if (id < 0)
@@ -29,19 +29,19 @@ public class LineUpdater : MonoBehaviour
         }
 
         var prefab = LinePrefab.getLine(id);
-        newTransform = Instantiate(prefab, this.transform, false);
-        newTransform.transform.localPosition = new Vector3(0, 0, 0);
-        newTransform.gameObject.name = this.gameObject.name;
+        lineController = Instantiate(prefab, this.transform, false);
+        lineController.transform.localPosition = new Vector3(0, 0, 0);
+        lineController.gameObject.name = this.gameObject.name;
 
         // Listeners go on the new controller, so the outside events keep working after a swap.
-        newTransform.onLineInit.AddListener((drawer) => { onLineInit.Invoke(drawer); });
-        newTransform.onLineFinish.AddListener((drawer) => { onLineFinish.Invoke(drawer); });
-        newTransform.onNewLineCreated.AddListener((drawer) => { onNewLineCreated.Invoke(drawer); });
+        lineController.onLineInit.AddListener((drawer) => { onLineInit.Invoke(drawer); });
+        lineController.onLineFinish.AddListener((drawer) => { onLineFinish.Invoke(drawer); });
+        lineController.onNewLineCreated.AddListener((drawer) => { onNewLineCreated.Invoke(drawer); });
 
-        if (currentTransform != null)
+        if (oldLineController != null)
         {
-            newTransform.cloneLines(currentTransform);
-            Destroy(currentTransform.gameObject);
+            lineController.cloneLines(oldLineController);
+            Destroy(oldLineController.gameObject);
         }
     }
 }

@@ -28,7 +28,7 @@ public class MultipleLineDrawController : MultipleTouchBehaviour
     {
         // Drawers are created ahead of time up to prepareTouchs; more are added when more touches
         // happen at the same time than there are free drawers.
-        for (int var = drawers.Count; var < prepareTouchs; var++)
+        for (int i = drawers.Count; i < prepareTouchs; i++)
         {
             drawers.Add(generateNewDrawer());
         }

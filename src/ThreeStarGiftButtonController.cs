@@ -32,8 +32,8 @@ public class ThreeStarGiftButtonController : MonoBehaviour {
 	public void butttonClicked(){
 		FirebaseLog.Log (FirebaseEventList.Event_Main, "Clicked_Gift_Button", GamePlayScene.levelInfo.levelID + 1);
 		Action lineGiftClaimed = () => {
-			var trucks = FindObjectsOfType<LineUpdater>();
-			foreach(var updater in trucks){
+			var lines = FindObjectsOfType<LineUpdater>();
+			foreach(var updater in lines){
 				updater.UpdateLine();
 			}
 		};

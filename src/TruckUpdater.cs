@@ -6,7 +6,7 @@ public class TruckUpdater : MonoBehaviour
     public int collectorActiveCollider;
     public int wheelActivePhysicsMaterial;
 
-    TruckController newTransform;
+    TruckController truck;
 
     private void Awake()
     {
@@ -22,18 +22,18 @@ public class TruckUpdater : MonoBehaviour
             truckPreUse = ShopTruckList.getCurrentTruckID();
         }
         TruckController truckPrefab = TruckPrefab.getTruck(truckPreUse);
-        newTransform = Instantiate(truckPrefab, transform.parent, false);
+        truck = Instantiate(truckPrefab, transform.parent, false);
         // The truck is created under the parent, then moved under this object, so the setup below
         // happens in local space.
-        newTransform.transform.SetParent(transform);
-        newTransform.GetComponentInChildren<RockCollectorController>(true).activeCollider = collectorActiveCollider;
-        newTransform.GetComponentInChildren<WheelPhysicsMaterialInitialize>(true).materialType = wheelActivePhysicsMaterial;
-        newTransform.transform.localPosition = new Vector3(0, 0, 0);
+        truck.transform.SetParent(transform);
+        truck.GetComponentInChildren<RockCollectorController>(true).activeCollider = collectorActiveCollider;
+        truck.GetComponentInChildren<WheelPhysicsMaterialInitialize>(true).materialType = wheelActivePhysicsMaterial;
+        truck.transform.localPosition = new Vector3(0, 0, 0);
         // Only x takes the factor from this object's scale, so a mirrored placeholder gives a
         // mirrored truck.
-        newTransform.transform.localScale = new Vector3(FuncMath.laydau(transform.localScale.x) * newTransform.transform.localScale.x, newTransform.transform.localScale.y, newTransform.transform.localScale.z);
-        newTransform.transform.rotation = transform.rotation;
-        newTransform.gameObject.name = transform.gameObject.name;
+        truck.transform.localScale = new Vector3(FuncMath.laydau(transform.localScale.x) * truck.transform.localScale.x, truck.transform.localScale.y, truck.transform.localScale.z);
+        truck.transform.rotation = transform.rotation;
+        truck.gameObject.name = transform.gameObject.name;
     }
 
     public void UpdateSkin()
@@ -45,7 +45,7 @@ public class TruckUpdater : MonoBehaviour
         }
         TruckController truckPrefab = TruckPrefab.getTruck(truckPreUse);
         SpriteRenderer[] targetSprites = truckPrefab.GetComponentsInChildren<SpriteRenderer>(true);
-        SpriteRenderer[] sourceSprites = newTransform.GetComponentsInChildren<SpriteRenderer>(true);
+        SpriteRenderer[] sourceSprites = truck.GetComponentsInChildren<SpriteRenderer>(true);
         foreach (SpriteRenderer truckImage in sourceSprites)
         {
             // Sprites are matched by GameObject name, and sprites with no match keep their current
