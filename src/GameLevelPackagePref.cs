@@ -7,13 +7,13 @@ public static class GameLevelPackagePref {
         switch (packageID) {
             case 0:
             return new PackageInfo() {
-                star = 0 * 45 - 0,
+                star = 0,
                 price = 0
             };
 
             case 1:
             return new PackageInfo() {
-                star = 0 * 45 + 0,
+                star = 0,
                 price = 0
             };
 

@@ -21,8 +21,8 @@ public static class PlayLifePref{
 
 	public static float getLife(){
 		if (!StartMenuController.UsePlayLife) {
-			// With play lives disabled, always reports 5 lives.
-			return 5;
+			// With play lives disabled, lives always read as full.
+			return maximumLife;
 		}
 
 		return (float)getLifeDouble ();
